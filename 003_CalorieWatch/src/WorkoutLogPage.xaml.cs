@@ -49,7 +49,7 @@ namespace CalorieWatch
     
             // Minutes must be at least one; values of 100 or more need the user's confirmation
             // before saving.
-            var minutes = 1;
+            int.TryParse(TimespanPicker.Text, out var minutes);
             if (minutes <= 0)
             {
                 MessageBox.Show("Minimum activity is at least 1 minute.", "Error", MessageBoxButton.OK);

@@ -268,8 +268,14 @@ namespace System.Windows.Controls
 
         internal override void Render(List<string> lines, string indent)
         {
-            if (Orientation == Orientation.Vertical) base.Render(lines, indent);
-            else if (Children.Count > 0) lines.Add(indent + Flat());
+            if (Orientation == Orientation.Vertical)
+            {
+                base.Render(lines, indent);
+                return;
+            }
+            var parts = new List<string>();
+            foreach (var child in Visuals) child.Render(parts, "");
+            if (parts.Count > 0) lines.Add(indent + string.Join(" | ", parts.Select(p => p.Trim())));
         }
     }
 
