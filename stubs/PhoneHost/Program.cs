@@ -161,26 +161,26 @@ namespace PhoneHost
             switch (verb)
             {
                 case "tap":
-                    var tapped = Find(rest);
+                    var tapped = Find(rest, typeof(object));
                     if (tapped is ButtonBase button) button.OnClick();
                     else if (tapped is ApplicationBarMenuItem item) item.RaiseClick();
                     else ((UIElement)tapped).RaiseTap();
                     break;
                 case "type":
-                    Type((TextBox)Find(target), text);
+                    Type((TextBox)Find(target, typeof(TextBox)), text);
                     break;
                 case "check":
                 case "uncheck":
-                    ((ToggleButton)Find(rest)).IsChecked = verb == "check";
+                    ((ToggleButton)Find(rest, typeof(ToggleButton))).IsChecked = verb == "check";
                     break;
                 case "pick":
-                    var picker = (ItemsControl)Find(target);
+                    var picker = (ItemsControl)Find(target, typeof(ItemsControl));
                     var index = picker.Rows.FindIndex(row => row.Flat() == text);
                     if (index < 0) throw new HostException(target + " has no item " + text);
                     picker.GetType().GetProperty("SelectedItem").SetValue(picker, picker.Items[index]);
                     break;
                 case "set":
-                    var element = Find(target);
+                    var element = Find(target, typeof(Control));
                     var value = element.GetType().GetProperty("Value");
                     value.SetValue(element, value.PropertyType == typeof(double) ? (object)double.Parse(text, CultureInfo.InvariantCulture)
                         : text.Contains(":") ? DateTime.Today + TimeSpan.Parse(text, CultureInfo.InvariantCulture)
@@ -218,17 +218,17 @@ namespace PhoneHost
             }
         }
 
-        /// <summary>The n-th thing on the screen whose x:Name, content, text or menu text is the
-        /// target; "target n" picks the n-th when the whole text names nothing.</summary>
-        private static object Find(string target)
+        /// <summary>The n-th thing of the kind on the screen whose x:Name, content, text or menu text
+        /// is the target; "target n" picks the n-th when the whole text names nothing.</summary>
+        private static object Find(string target, Type kind)
         {
             var number = 1;
-            var found = Shown().Where(o => Names(o, target)).ToList();
+            var found = Shown().Where(o => kind.IsInstanceOfType(o) && Names(o, target)).ToList();
             var last = target.LastIndexOf(' ');
             if (found.Count == 0 && last > 0 && int.TryParse(target.Substring(last + 1), out number))
             {
                 target = target.Substring(0, last);
-                found = Shown().Where(o => Names(o, target)).ToList();
+                found = Shown().Where(o => kind.IsInstanceOfType(o) && Names(o, target)).ToList();
             }
             if (found.Count < number) throw new HostException("nothing on the screen is called " + target);
             return found[number - 1];

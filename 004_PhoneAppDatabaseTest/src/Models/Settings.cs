@@ -1,4 +1,5 @@
 using System;
+using CalorieWatch.Models;
 
 namespace PhoneAppDatabaseTest.Models 
 {
