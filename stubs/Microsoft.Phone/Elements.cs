@@ -64,7 +64,7 @@ namespace System.Windows
 
         internal void Refresh()
         {
-            foreach (var binding in Bindings) binding.Apply();
+            foreach (var binding in Bindings.Where(b => b.FollowsDataContext)) binding.Apply();
             foreach (var child in Visuals) child.Refresh();
         }
 

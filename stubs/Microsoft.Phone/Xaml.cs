@@ -259,6 +259,8 @@ namespace System.Windows
             return binding;
         }
 
+        public bool FollowsDataContext { get { return !hasSource && elementName == null; } }
+
         public void Apply()
         {
             if (Names == null) return;
