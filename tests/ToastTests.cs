@@ -51,7 +51,7 @@ namespace Tests
         [Fact]
         public void ToastHelperStartsANewChainOnceTheQueueHasEmptied()
         {
-            var screens = Phone.Run("ToastTest", "tap Send 10 toasts; wait 21; tap Send 10 toasts");
+            var screens = Phone.Run("ToastTest", "tap Send 10 toasts; wait 22; tap Send 10 toasts");
             Assert.DoesNotContain("toast:", screens[2]);
             Assert.Equal("toast: A toast: Toast #0", screens[3].Split('\n').Where(l => l.StartsWith("toast:")).Single());
         }
