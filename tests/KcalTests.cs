@@ -27,11 +27,12 @@ namespace Tests
             return int.Parse(line.Split(' ')[2]);
         }
 
+        /// <summary>Earned grows by one in about 23 s, and the page recomputes it every 5 s.</summary>
         [Fact]
         public void StartShowsEarnedConsumedAndAvailable()
         {
             var expected = ExpectedEarned();
-            var screens = Phone.Run(App, "wait 24");
+            var screens = Phone.Run(App, "wait 30");
             var earned = Bar(screens[0], "KcalEarnedBar");
             Assert.InRange(earned, expected - 1, expected + 1);
             Assert.Equal(520, Bar(screens[0], "KcalConsumedBar"));

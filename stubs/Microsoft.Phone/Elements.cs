@@ -135,20 +135,8 @@ namespace System.Windows.Controls
     {
     }
 
-    public class UserControl : Control
+    public class UserControl : ContentControl
     {
-        private UIElement content;
-
-        public UIElement Content
-        {
-            get { return content; }
-            set { content = value; Adopt(value as FrameworkElement); }
-        }
-
-        internal override IEnumerable<FrameworkElement> Visuals
-        {
-            get { return Content is FrameworkElement e ? new[] { e } : Enumerable.Empty<FrameworkElement>(); }
-        }
     }
 
     public class ContentControl : Control
