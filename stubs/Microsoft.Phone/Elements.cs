@@ -84,6 +84,11 @@ namespace System.Windows
         {
             var lines = new List<string>();
             Render(lines, "");
+            return Join(lines);
+        }
+
+        internal static string Join(IEnumerable<string> lines)
+        {
             return string.Join(" | ", lines.Select(l => l.Trim()));
         }
 
@@ -263,7 +268,7 @@ namespace System.Windows.Controls
             }
             var parts = new List<string>();
             foreach (var child in Visuals) child.Render(parts, "");
-            if (parts.Count > 0) lines.Add(indent + string.Join(" | ", parts.Select(p => p.Trim())));
+            if (parts.Count > 0) lines.Add(indent + Join(parts));
         }
     }
 

@@ -131,6 +131,12 @@ namespace PhoneHost
             get { return (PhoneApplicationFrame)Application.Current.GetType().GetProperty("RootFrame").GetValue(Application.Current); }
         }
 
+        /// <summary>What the screen shows: the control, or the app's root visual.</summary>
+        private static FrameworkElement Root
+        {
+            get { return control ?? Application.Current?.RootVisual as FrameworkElement; }
+        }
+
         private static void Close()
         {
             service?.Close();
@@ -141,9 +147,8 @@ namespace PhoneHost
         private static void Print()
         {
             var lines = new List<string>();
-            var root = control ?? Application.Current?.RootVisual as FrameworkElement;
-            if (root == null) lines.Add("(nothing shown)");
-            else root.Render(lines, "");
+            if (Root == null) lines.Add("(nothing shown)");
+            else Root.Render(lines, "");
             foreach (var popup in Popup.Open)
                 (popup.Child as FrameworkElement)?.Render(lines, "");
             if (MessageBox.Shown != null) lines.Add(MessageBox.Shown);
@@ -223,12 +228,13 @@ namespace PhoneHost
         private static object Find(string target, Type kind)
         {
             var number = 1;
-            var found = Shown().Where(o => kind.IsInstanceOfType(o) && Names(o, target)).ToList();
+            Func<string, List<object>> named = name => Shown().Where(o => kind.IsInstanceOfType(o) && Names(o, name)).ToList();
+            var found = named(target);
             var last = target.LastIndexOf(' ');
             if (found.Count == 0 && last > 0 && int.TryParse(target.Substring(last + 1), out number))
             {
                 target = target.Substring(0, last);
-                found = Shown().Where(o => kind.IsInstanceOfType(o) && Names(o, target)).ToList();
+                found = named(target);
             }
             if (found.Count < number) throw new HostException("nothing on the screen is called " + target);
             return found[number - 1];
@@ -236,8 +242,7 @@ namespace PhoneHost
 
         private static IEnumerable<object> Shown()
         {
-            var root = control ?? Application.Current?.RootVisual as FrameworkElement;
-            var elements = root == null ? new List<FrameworkElement>() : root.Descendants().ToList();
+            var elements = Root == null ? new List<FrameworkElement>() : Root.Descendants().ToList();
             foreach (var element in elements) yield return element;
             foreach (var page in elements.OfType<PhoneApplicationPage>().Where(p => p.ApplicationBar != null))
                 foreach (var item in page.ApplicationBar.MenuItems) yield return item;
