@@ -236,7 +236,7 @@ namespace PhoneHost
                 target = target.Substring(0, last);
                 found = named(target);
             }
-            if (found.Count < number) throw new HostException("nothing on the screen is called " + target);
+            if (number < 1 || found.Count < number) throw new HostException("nothing on the screen is called " + target);
             return found[number - 1];
         }
 
