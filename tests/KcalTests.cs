@@ -59,15 +59,21 @@ namespace Tests
         {
             var store = Phone.NewFolder();
             var screens = Phone.Run(App, "tap settings; type SteadyState \\b\\b\\b\\b2200; check Predictive; pick FrameSizePicker Large; "
-                + "pick MetabolismPicker Warm; set HeightSlider 70; check Female; back; quit", store);
+                + "pick MetabolismPicker Warm; set HeightSlider 70; check Female; type TargetWeightTextBox \\b\\b\\b160; "
+                + "set TargetBodyFatSlider 17.46; set TargetRateSlider 1.24; set WakeupTime 07:15; set LastMealTime 20:00; back; tap settings; quit", store);
             Assert.Contains("TextBox SteadyState: \"2000\"\nDetermined by\n(o) Heuristic\n( ) Predictive\n"
                 + "ListPicker FrameSizePicker: Medium [Small; Medium; Large]\nListPicker MetabolismPicker: Neutral [Cold; Cool; Neutral; Warm; Hot]\n"
-                + "Height (inches): | 66\nSlider HeightSlider: 66\nSex\n(o) Male\n( ) Female\n", screens[1]);
+                + "Height (inches): | 66\nSlider HeightSlider: 66\nSex\n(o) Male\n( ) Female\n"
+                + "Target weight\nTextBox TargetWeightTextBox: \"150\"\nTarget body fat (%): | 20\nSlider TargetBodyFatSlider: 20\n"
+                + "Target rate: | 0\nSlider TargetRateSlider: 0\nTimePicker WakeupTime: 06:30\nTimePicker LastMealTime: 18:30\n", screens[1]);
 
+            const string Targets = "Target weight\nTextBox TargetWeightTextBox: \"160\"\nTarget body fat (%): | 17.5\nSlider TargetBodyFatSlider: 17.5\n"
+                + "Target rate: | 1.2\nSlider TargetRateSlider: 1.2\nTimePicker WakeupTime: 07:15\nTimePicker LastMealTime: 20:00\n";
+            Assert.Contains(Targets, screens[14]);
             var again = Phone.Run(App, "tap settings", store)[1];
             Assert.Contains("TextBox SteadyState: \"2200\"\nDetermined by\n( ) Heuristic\n(o) Predictive\n"
                 + "ListPicker FrameSizePicker: Large [Small; Medium; Large]\nListPicker MetabolismPicker: Warm [Cold; Cool; Neutral; Warm; Hot]\n"
-                + "Height (inches): | 70\nSlider HeightSlider: 70\nSex\n( ) Male\n(o) Female\n", again);
+                + "Height (inches): | 70\nSlider HeightSlider: 70\nSex\n( ) Male\n(o) Female\n" + Targets, again);
         }
 
         [Fact]

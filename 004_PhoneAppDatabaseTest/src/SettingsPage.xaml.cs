@@ -50,6 +50,13 @@ namespace PhoneAppDatabaseTest
             // The slider keeps the height between 48 and 96.
             Models.Settings.HeightInches.Value = (int)HeightSlider.Value;
             Models.Settings.Sex.Value = MaleButton.IsChecked.Value ? SexEnum.Male : SexEnum.Female;
+            int targetWeight;
+            if (int.TryParse(TargetWeightTextBox.Text, out targetWeight))
+                Models.Settings.TargetWeight.Value = targetWeight;
+            Models.Settings.TargetBodyFat.Value = TargetBodyFatSlider.Value;
+            Models.Settings.WeightChangeRate.Value = TargetRateSlider.Value;
+            Models.Settings.FirstMeal.Value = WakeupTime.Value.Value.TimeOfDay;
+            Models.Settings.LastMeal.Value = LastMealTime.Value.Value.TimeOfDay;
         }
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
@@ -69,6 +76,11 @@ namespace PhoneAppDatabaseTest
                 MaleButton.IsChecked = true;
             else
                 FemaleButton.IsChecked = true;
+            TargetWeightTextBox.Text = Models.Settings.TargetWeight.Value.ToString();
+            TargetBodyFatSlider.Value = Models.Settings.TargetBodyFat.Value;
+            TargetRateSlider.Value = Models.Settings.WeightChangeRate.Value;
+            WakeupTime.Value = DateTime.Today + Models.Settings.FirstMeal.Value;
+            LastMealTime.Value = DateTime.Today + Models.Settings.LastMeal.Value;
         }
     }
 }
