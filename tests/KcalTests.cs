@@ -12,12 +12,12 @@ namespace Tests
     {
         private const string App = "PhoneAppDatabaseTest";
 
-        /// <summary>KcalPage's Earned now: a share of 2000 by the time between 6:30 and 19:30.</summary>
+        /// <summary>KcalPage's Earned now: a share of 2000 by the time between 6:30 and 19:30, none before.</summary>
         private static double ExpectedEarned()
         {
             var now = DateTime.Now;
             if (now > DateTime.Today.AddHours(19.5)) return 2000;
-            return 2000 * (now - DateTime.Today.AddHours(6.5)).TotalSeconds / (13 * 3600);
+            return 2000 * Math.Max(0, (now - DateTime.Today.AddHours(6.5)).TotalSeconds) / (13 * 3600);
         }
 
         private static int Bar(string screen, string name)
@@ -37,7 +37,7 @@ namespace Tests
             Assert.InRange(earned, expected - 1, expected + 1);
             Assert.Equal(520, Bar(screens[0], "KcalConsumedBar"));
             Assert.Contains("\n" + (earned - 520) + "\n[Eat]\nmenu: settings\n", screens[0]);
-            if (DateTime.Now < DateTime.Today.AddHours(19.5))
+            if (DateTime.Now > DateTime.Today.AddHours(6.5) && DateTime.Now < DateTime.Today.AddHours(19.5))
                 Assert.True(Bar(screens[1], "KcalEarnedBar") > earned);
         }
 
@@ -96,6 +96,11 @@ namespace Tests
             model.LastMeal = now - TimeSpan.FromHours(1);
             model.UpdateEarned();
             Assert.Equal(2000, model.Earned);
+
+            model.WakeupTime = now + TimeSpan.FromHours(1);
+            model.LastMeal = now + TimeSpan.FromHours(2);
+            model.UpdateEarned();
+            Assert.Equal(0, model.Earned);
         }
 
         [Fact]

@@ -109,8 +109,9 @@ namespace PhoneAppDatabaseTest
             System.DateTime now = System.DateTime.Now;
             System.DateTime sod = System.DateTime.Today;
             // Once the last meal time has passed, the elapsed span is clamped to the whole window,
-            // so the fraction becomes 1 and Earned equals Target.
-            System.TimeSpan endMod = now > sod.Add(LastMeal) ? LastMeal - WakeupTime : now - sod.Add(WakeupTime);
+            // so the fraction becomes 1 and Earned equals Target; before the wake-up time it is
+            // clamped to zero, so nothing is earned yet.
+            System.TimeSpan endMod = now > sod.Add(LastMeal) ? LastMeal - WakeupTime : now < sod.Add(WakeupTime) ? TimeSpan.Zero : now - sod.Add(WakeupTime);
             // The divisor is the length of the meal window in seconds. It depends on LastMeal
             // being later than WakeupTime on the same day.
             double fraction = (endMod).TotalSeconds / (LastMeal.TotalSeconds - WakeupTime.TotalSeconds);

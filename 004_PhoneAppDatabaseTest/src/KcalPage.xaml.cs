@@ -2,6 +2,7 @@ namespace PhoneAppDatabaseTest
 {
     using System;
     using System.Windows;
+    using System.Windows.Navigation;
     using System.Windows.Threading;
     using Microsoft.Phone.Controls;
 
@@ -24,10 +25,22 @@ namespace PhoneAppDatabaseTest
             // Earned calories are time-based, so they are recomputed every 5 seconds while the
             // timer runs.
             _KcalUpdateTimer.Interval = TimeSpan.FromSeconds(5);
-            // The timer holds a reference to this page through this handler, and it is never
-            // stopped.
+            // The timer holds a reference to this page through this handler, so it runs only
+            // while the page is shown.
             _KcalUpdateTimer.Tick += new EventHandler(KcalUpdate_Tick);
             _KcalUpdateTimer.Start();
+        }
+
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            base.OnNavigatedTo(e);
+            _KcalUpdateTimer.Start();
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            base.OnNavigatedFrom(e);
+            _KcalUpdateTimer.Stop();
         }
 
         private void KcalUpdate_Tick(object sender, EventArgs e)
