@@ -65,10 +65,18 @@ namespace Tests
         {
             var screen = Run("tap Start; wait 1")[2];
             var labels = Labels(screen);
-            Assert.InRange(labels[0], -12.05, -12.03);
+            Assert.InRange(labels[0], -9.04, -9.02);
             Assert.Equal(-24, labels[1]);
-            Assert.InRange(labels[2], -12.05, -12.03);
+            Assert.InRange(labels[2], -9.04, -9.02);
             Assert.All(Bars(screen), bar => Assert.InRange(bar, -24, labels[0]));
+        }
+
+        [Fact]
+        public void SilenceKeepsTheMeterAtItsMinimum()
+        {
+            var screen = Phone.Run(App, "tap Start; wait 1")[2];
+            Assert.Equal(new[] { -24.0, -24, -22 }, Labels(screen));
+            Assert.Equal(Enumerable.Repeat(-24.0, 30), Bars(screen));
         }
 
         [Fact]

@@ -124,12 +124,12 @@ namespace MicrophoneDecibelMeter
                 sample = BitConverter.ToInt16(soundBuffer, i) / 32768.0;
                 sum = sum + (sample * sample);
             }
-            // The sum is divided by the byte count rather than the sample count, which is half of
-            // it, so the RMS comes out smaller by a factor of about 1.41 (roughly 3 dB lower).
-            double rms = Math.Sqrt(sum / (int)soundBuffer.Length);
+            // The sum is divided by the sample count, which is half of the byte count.
+            double rms = Math.Sqrt(sum / ((int)soundBuffer.Length / 2));
             // Full-scale RMS gives 0 dB and quieter input gives negative values, e.g. rms 0.1
-            // gives -20. An all-zero buffer gives rms 0, so db is negative infinity.
-            double db = 20 * Math.Log10(rms);
+            // gives -20. An all-zero buffer gives rms 0, which has no level, so it shows the
+            // running minimum.
+            double db = rms > 0 ? 20 * Math.Log10(rms) : minimumDecibel;
 
             // The minimum and maximum start at -24 and -22 and only widen from there, so the range
             // across the sliders stays at least 2 dB wide.
