@@ -46,6 +46,8 @@ namespace Tests
             ViewModelLocator.Cleanup();
             Assert.NotSame(main, locator.Main);
             Assert.NotSame(page2, locator.Page2Model);
+            ViewModelLocator.ClearMain();
+            ViewModelLocator.Cleanup();
         }
 
         [Fact]

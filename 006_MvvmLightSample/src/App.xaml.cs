@@ -62,8 +62,7 @@ namespace MvvmLightSample
         // This code will not execute when the application is deactivated
         private void Application_Closing(object sender, ClosingEventArgs e)
         {
-            // Disposes both view models through the locator when the app closes; the locator
-            // dereferences both static fields without a null check, so both must exist by then.
+            // Disposes both view models through the locator when the app closes.
             ViewModelLocator.Cleanup();
         }
 

@@ -14,6 +14,7 @@ namespace MvvmLightSample.ViewModel
     public abstract class MvvmViewModelBase : ViewModelBase
     {
         private bool _isBusy;
+        private int _busyRuns;
 
         /// <summary>
         /// Gets or sets the <see cref="SetBusyCommand" /> property.
@@ -88,7 +89,7 @@ namespace MvvmLightSample.ViewModel
 
             this.IsBusy = false;
             // Each execution starts a new worker, so pressing the button again while busy starts
-            // another three-second run, and the first one to finish clears IsBusy.
+            // another three-second run, and the last one to finish clears IsBusy.
             this.SetBusyCommand = new RelayCommand(() => this.SetIsBusy());
         }
 
@@ -97,6 +98,7 @@ namespace MvvmLightSample.ViewModel
         /// </summary>
         protected void SetIsBusy()
         {
+            this._busyRuns++;
             this.IsBusy = true;
 
             // The worker is not kept in a field, so nothing outside this method can cancel it even
@@ -125,8 +127,8 @@ namespace MvvmLightSample.ViewModel
             {
                 // The setter raises PropertyChanged, so it is marshalled to the UI thread, where
                 // the binding can update the view; this depends on DispatcherHelper.Initialize
-                // having run in the App constructor.
-                this.IsBusy = false;
+                // having run in the App constructor. Runs still sleeping keep it busy.
+                this.IsBusy = --this._busyRuns > 0;
             });
         }
     }

@@ -89,12 +89,12 @@ namespace MvvmLightSample.ViewModel
         /// </summary>
         public static void ClearMain()
         {
-            // Calls Cleanup on each view model before dropping it; a second call without
-            // recreating them dereferences null fields.
-            _main.Cleanup();
+            // Calls Cleanup on each view model that exists before dropping it, so a second call
+            // without recreating them does nothing.
+            _main?.Cleanup();
             _main = null;
 
-            _page2.Cleanup();
+            _page2?.Cleanup();
             _page2 = null;
         }
 
