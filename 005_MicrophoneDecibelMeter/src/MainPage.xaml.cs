@@ -117,7 +117,7 @@ namespace MicrophoneDecibelMeter
             mic.GetData(soundBuffer);
 
             sum = 0;
-            for (int i = 0; i < (int)soundBuffer.Length; i = i + 2)
+            for (int i = 0; i < soundBuffer.Length; i = i + 2)
             {
                 // Each sample is a signed 16-bit little-endian PCM value, scaled by 32768 into the
                 // range -1 to just under 1.
@@ -125,7 +125,7 @@ namespace MicrophoneDecibelMeter
                 sum = sum + (sample * sample);
             }
             // The sum is divided by the sample count, which is half of the byte count.
-            double rms = Math.Sqrt(sum / ((int)soundBuffer.Length / 2));
+            double rms = Math.Sqrt(sum / (soundBuffer.Length / 2));
             // Full-scale RMS gives 0 dB and quieter input gives negative values, e.g. rms 0.1
             // gives -20. An all-zero buffer gives rms 0, which has no level, so it shows the
             // running minimum.
@@ -167,7 +167,7 @@ namespace MicrophoneDecibelMeter
 
             // The raw PCM is kept so that buttonPlay can replay it. The stream grows for as long
             // as recording runs.
-            mStream.Write(soundBuffer, 0, (int)soundBuffer.Length);
+            mStream.Write(soundBuffer, 0, soundBuffer.Length);
         }
 
 
