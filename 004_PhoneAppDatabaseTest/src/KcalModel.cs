@@ -111,19 +111,17 @@ namespace PhoneAppDatabaseTest
             // Once the last meal time has passed, the elapsed span is clamped to the whole window,
             // so the fraction becomes 1 and Earned equals Target; before the wake-up time it is
             // clamped to zero, so nothing is earned yet.
-            System.TimeSpan endMod = now > sod.Add(LastMeal) ? LastMeal - WakeupTime : now < sod.Add(WakeupTime) ? TimeSpan.Zero : now - sod.Add(WakeupTime);
+            System.TimeSpan elapsed = now > sod.Add(LastMeal) ? LastMeal - WakeupTime : now < sod.Add(WakeupTime) ? TimeSpan.Zero : now - sod.Add(WakeupTime);
             // The divisor is the length of the meal window in seconds. It depends on LastMeal
             // being later than WakeupTime on the same day.
-            double fraction = (endMod).TotalSeconds / (LastMeal.TotalSeconds - WakeupTime.TotalSeconds);
-            double updatedEarned = Target * fraction;
-
-            return updatedEarned;
+            double fraction = elapsed.TotalSeconds / (LastMeal.TotalSeconds - WakeupTime.TotalSeconds);
+            return Target * fraction;
         }
 
         public void UpdateEarned()
         {
             // The value is truncated toward zero when cast, so 999.9 becomes 999.
-            _earned = (int)(GetEarned());
+            _earned = (int)GetEarned();
             NotifyPropertyChanged("Earned");
             // Available depends on Earned, so it is notified together with it.
             NotifyPropertyChanged("Available");

@@ -14,7 +14,7 @@ namespace PhoneAppDatabaseTest
     /// </summary>
     public class KcalViewModel : BaseINotifyPropertyChanged
     {
-        #region Property - KcalViewModel
+        #region Property - KcalManager
 
         private PhoneAppDatabaseTest.Abstract.IKcalModel _kcalManager;
         public PhoneAppDatabaseTest.Abstract.IKcalModel KcalManager
@@ -31,7 +31,7 @@ namespace PhoneAppDatabaseTest
             }
         }
 
-        #endregion Property - KcalViewModel
+        #endregion Property - KcalManager
 
         public IMealEntryService MealEntryService { get; set; }
 

@@ -53,8 +53,7 @@ namespace PhoneAppDatabaseTest.Concrete
         {
             // The queryable wraps the live list, so later inserts and deletes show up when it is
             // enumerated again.
-            var query = _fakeMealEntryList.AsQueryable<MealEntry>();
-            return query;
+            return _fakeMealEntryList.AsQueryable<MealEntry>();
         }
 
         public void Insert(MealEntry mealEntry)
