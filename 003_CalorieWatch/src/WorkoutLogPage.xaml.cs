@@ -73,7 +73,7 @@ namespace CalorieWatch
                 { 
                     ID = 0,
                     Date = DatePicker.Value.Value,
-                    Exercise = (Exercise)ExercisePicker.SelectedItem,
+                    Exercise = exercise,
                     Kcal = kcals
                 });
 
